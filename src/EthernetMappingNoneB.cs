@@ -1,5 +1,5 @@
 namespace PAlpha{
-    public class EthernetMappingNoneB : EthernetMappingB {
+    public class EthernetMappingNoneB : EthernetMapping {
 
         private MacAddress theMacAddress = MacAddress.Parse("00-00-00-00-00-015");
 

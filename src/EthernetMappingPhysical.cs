@@ -57,16 +57,15 @@ namespace PAlpha
         public ushort Id { get { return theId; } }
 
         /// <summary>
-        /// physical mappings support the normal mode
+        /// physical mappings support the normal mode, promiscuous (wired) ones the exclusive modes too
         /// </summary>
         public override EthernetMapping.Mode[] Modes
         {
             get
             {
-                // Both branches give the same one-element array, so the promiscuous flag does not
-                // change the modes offered.
+                // NORMAL comes first in both, so it is the default mode.
                 return isPromiscuousSupported ?
-                    new EthernetMapping.Mode[] {EthernetMapping.Mode.NORMAL} :
+                    new EthernetMapping.Mode[] {EthernetMapping.Mode.NORMAL, EthernetMapping.Mode.EXCLUSIVE_DELAYED, EthernetMapping.Mode.EXCLUSIVE_IMMEDIATE} :
                     new EthernetMapping.Mode[] {EthernetMapping.Mode.NORMAL};
             }
         }

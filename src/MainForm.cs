@@ -51,7 +51,7 @@ namespace PAlpha {
         private ImageFileControl dka100;
         private ImageFileControl dka200;
         private EthernetAdaptorControl esa;
-        private EthernetAdaptorControlB esb;
+        private EthernetAdaptorControl esb;
         private SerialLineControl opa0;
         private System.Windows.Forms.TabPage theAboutTab;
         private System.Windows.Forms.Label theAboutLabel;
@@ -469,7 +469,7 @@ namespace PAlpha {
         /// </summary>
         private void InitializeComponent()
         {
-            PAlpha.EthernetMappingNone ethernetMappingNone1 = new PAlpha.EthernetMappingNone();
+            PAlpha.EthernetMappingNoneB ethernetMappingNone1 = new PAlpha.EthernetMappingNoneB();
             PAlpha.EthernetMappingNoneB ethernetMappingNoneB1 = new PAlpha.EthernetMappingNoneB();
             PAlpha.MacAddress macAddress1 = new PAlpha.MacAddress();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
@@ -482,7 +482,7 @@ namespace PAlpha {
             this.dka200 = new PAlpha.ImageFileControl();
             this.theNetworkGroup = new System.Windows.Forms.GroupBox();
             this.esa = new PAlpha.EthernetAdaptorControl();
-            this.esb = new PAlpha.EthernetAdaptorControlB();
+            this.esb = new PAlpha.EthernetAdaptorControl();
             this.theTab = new System.Windows.Forms.TabControl();
             this.theConfigTab = new System.Windows.Forms.TabPage();
             this.theSerialGroup = new System.Windows.Forms.GroupBox();
@@ -620,11 +620,11 @@ namespace PAlpha {
             // 
             this.esb.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            ethernetMappingNoneB1.CurrentMode = PAlpha.EthernetMappingB.Mode.PCAP;
+            ethernetMappingNoneB1.CurrentMode = PAlpha.EthernetMapping.Mode.PCAP;
             macAddress1.Text = "00-00-00-00-00-01";
             ethernetMappingNone1.MacAddress = macAddress1;
             this.esb.CurrentMapping = ethernetMappingNoneB1;
-            this.esb.CurrentMode = PAlpha.EthernetMappingB.Mode.PCAP;
+            this.esb.CurrentMode = PAlpha.EthernetMapping.Mode.PCAP;
             this.esb.Label = "EWB";
             this.esb.Location = new System.Drawing.Point(7, 40);
             this.esb.Name = "esb";
