@@ -26,6 +26,7 @@ namespace PAlpha.Tests
                 Application.Run(Form);
             });
             theThread.SetApartmentState(ApartmentState.STA);
+            theThread.IsBackground = true;   // a message box left open must not keep the run alive
             theThread.Start();
             Assert.True(shown.WaitOne(60000), "MainForm was not shown");
         }
@@ -61,7 +62,7 @@ namespace PAlpha.Tests
 
         public void Dispose()
         {
-            Ui(() => Form.Close());
+            Form.BeginInvoke((Action)(() => Form.Close()));
             theThread.Join(10000);
         }
     }

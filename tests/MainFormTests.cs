@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -116,8 +117,13 @@ namespace PAlpha.Tests
                     SelectMapping(control, m => m is EthernetMappingNoneB);
                     Find<TextBox>(control, "theMacAddress").Text = "00-00-00-00-00-01";
                 }
-                theFixture.Find<Button>("theStartButton").PerformClick();
+                // A failed check would wait in its message box, so it fails here first.
+                List<string> errors = new List<string>();
+                foreach (string name in new[] { "opa0", "dka0", "dka100", "dka200", "esa", "esb" })
+                    ((IConfig)theFixture.Form.Controls.Find(name, true)[0]).Check(errors);
+                Assert.Empty(errors);
             });
+            theFixture.Form.BeginInvoke((Action)(() => theFixture.Find<Button>("theStartButton").PerformClick()));
             TextBox log = theFixture.Find<TextBox>("theLogBox");
             Assert.True(theFixture.WaitFor(() => log.Text.Contains("alpha.exe: running")));
             theFixture.Ui(() =>
