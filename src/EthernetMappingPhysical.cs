@@ -79,8 +79,6 @@ namespace PAlpha
         {
             get
             {
-                // Reads the address captured at construction, so it does not reflect a value
-                // written through the setter.
                 return MacAddress.Parse(MacAddr);
             }
 
@@ -108,6 +106,7 @@ namespace PAlpha
                         // The restart must follow the registry write, or the driver keeps its old
                         // address.
                         device.Restart();   // Driver should see the new mac address at this point. 
+                        theMac = mac;
                     }
                 }
             }

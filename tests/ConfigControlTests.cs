@@ -83,6 +83,7 @@ namespace PAlpha.Tests
             string[] state = File.ReadAllLines(NetCfg.StateFile);
             Assert.Contains(bindName + " NetworkAddress=020000000007", state);
             Assert.Contains(state, l => l.StartsWith("restart NET\\" + bindName + "="));
+            Assert.Equal("02-00-00-00-00-07", mapping.MacAddress.Text);
         }
 
         [Fact]
