@@ -165,10 +165,11 @@ namespace PAlpha
             ProcessStartInfo psi = new ProcessStartInfo();
             psi.WorkingDirectory = Application.StartupPath;
 
-            // Run through cmd.exe. alpha.exe is resolved from the startup directory set as the
-            // working directory, and the config path is quoted in case it has spaces.
-            psi.FileName = "cmd.exe";
-            psi.Arguments = "/C alpha.exe -f \"" + Application.CommonAppDataPath + "\\alpha.emu\"";
+            // alpha.exe is started itself, not through a shell, so Kill ends the emulator. The
+            // system looks it up (Windows beside this program first, then on the PATH), and the
+            // config path is quoted in case it has spaces.
+            psi.FileName = "alpha.exe";
+            psi.Arguments = "-f \"" + Application.CommonAppDataPath + "\\alpha.emu\"";
             psi.UseShellExecute = false;
             psi.RedirectStandardInput = true;
             psi.RedirectStandardOutput = true;
@@ -205,6 +206,8 @@ namespace PAlpha
             // inside its handlers.
             theStopTimer.Change(Timeout.Infinite, Timeout.Infinite);
             TriggerStoppedEvent();
+            if (theProcess != null)
+                theProcess.Dispose();
             theProcess = null;
         }
     }

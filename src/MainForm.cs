@@ -61,7 +61,8 @@ namespace PAlpha {
 
         /// <summary>
         /// Defaults are set before the remembered configuration file is loaded, so values from that
-        /// file override them. If that load fails, the defaults stay.
+        /// file override them. If that load fails, the user is told, and the values read before the
+        /// failure stay.
         /// </summary>
         public MainForm()
         {
@@ -94,8 +95,8 @@ namespace PAlpha {
             if (theConfigFile != null) {
                 try {
                     LoadConfigFile(theConfigFile);
-                } catch {
-                    // Ignore for now.
+                } catch (Exception ex) {
+                    MessageBox.Show("Failed to load configuration", ex.Message);
                 }
             }
         }
@@ -107,11 +108,11 @@ namespace PAlpha {
         /// </summary>
         private void LoadDefault() {
             try {
-                XmlTextReader aReader = new XmlTextReader(Application.CommonAppDataPath + "\\default.xml");
-                aReader.ReadStartElement("Default");
-                theConfigFile = aReader.ReadElementString("ConfigFile");
-                aReader.ReadEndElement();
-                aReader.Close();
+                using (XmlTextReader aReader = new XmlTextReader(Application.CommonAppDataPath + "\\default.xml")) {
+                    aReader.ReadStartElement("Default");
+                    theConfigFile = aReader.ReadElementString("ConfigFile");
+                    aReader.ReadEndElement();
+                }
             } catch (Exception e) {
                 theConfigFile = null;
             }
@@ -123,15 +124,15 @@ namespace PAlpha {
         /// </summary>
         private void SaveDefault() {
             try {
-                XmlTextWriter aWriter = new XmlTextWriter(Application.CommonAppDataPath + "\\default.xml", System.Text.Encoding.ASCII);
-                aWriter.Formatting = Formatting.Indented;
+                using (XmlTextWriter aWriter = new XmlTextWriter(Application.CommonAppDataPath + "\\default.xml", System.Text.Encoding.ASCII)) {
+                    aWriter.Formatting = Formatting.Indented;
 
-                aWriter.WriteStartDocument();
-                aWriter.WriteStartElement("Default");
-                aWriter.WriteElementString("ConfigFile", theConfigFile);
-                aWriter.WriteEndElement();
-                aWriter.WriteEndDocument();
-                aWriter.Close();
+                    aWriter.WriteStartDocument();
+                    aWriter.WriteStartElement("Default");
+                    aWriter.WriteElementString("ConfigFile", theConfigFile);
+                    aWriter.WriteEndElement();
+                    aWriter.WriteEndDocument();
+                }
             } catch (Exception e) {
                 theConfigFile = null;
             }
@@ -143,28 +144,28 @@ namespace PAlpha {
         /// then.
         /// </summary>
         public void LoadConfigFile(string name) {
-            XmlTextReader aReader = new XmlTextReader(name);
-            aReader.ReadStartElement("Configuration");
-            foreach (IConfig config in theConfigs) {
-                config.LoadConfig(aReader);
+            using (XmlTextReader aReader = new XmlTextReader(name)) {
+                aReader.ReadStartElement("Configuration");
+                foreach (IConfig config in theConfigs) {
+                    config.LoadConfig(aReader);
+                }
+                aReader.ReadEndElement();
             }
-            aReader.ReadEndElement();
-            aReader.Close();
         }
 
         public void SaveConfigFile(string name) {
-            XmlTextWriter aWriter = new XmlTextWriter(name, System.Text.Encoding.ASCII);
-            aWriter.Formatting = Formatting.Indented;
+            using (XmlTextWriter aWriter = new XmlTextWriter(name, System.Text.Encoding.ASCII)) {
+                aWriter.Formatting = Formatting.Indented;
 
-            aWriter.WriteStartDocument();
-            aWriter.WriteStartElement("Configuration");
-            foreach (IConfig config in theConfigs) {
-                config.SaveConfig(aWriter);
+                aWriter.WriteStartDocument();
+                aWriter.WriteStartElement("Configuration");
+                foreach (IConfig config in theConfigs) {
+                    config.SaveConfig(aWriter);
+                }
+                aWriter.WriteEndElement();
+                aWriter.WriteEndDocument();
+                aWriter.Flush();
             }
-            aWriter.WriteEndElement();
-            aWriter.WriteEndDocument();
-            aWriter.Flush();
-            aWriter.Close();
         }
 
         /// <summary>
@@ -172,13 +173,12 @@ namespace PAlpha {
         /// page. Each control's lines come first, and "power on" is always the last line.
         /// </summary>
         public void SaveEmulatorConfig() {
-            StreamWriter aWriter = new StreamWriter(Application.CommonAppDataPath + "\\alpha.emu", false, System.Text.Encoding.Default);
-            foreach (IConfig config in theConfigs) {
-                config.SaveEmulatorConfig(aWriter);
+            using (StreamWriter aWriter = new StreamWriter(Application.CommonAppDataPath + "\\alpha.emu", false, System.Text.Encoding.Default)) {
+                foreach (IConfig config in theConfigs) {
+                    config.SaveEmulatorConfig(aWriter);
+                }
+                aWriter.WriteLine("power on");
             }
-            aWriter.WriteLine("power on");
-
-            aWriter.Close();
         }
 
         /// <summary>
@@ -622,7 +622,7 @@ namespace PAlpha {
             | System.Windows.Forms.AnchorStyles.Right)));
             ethernetMappingNoneB1.CurrentMode = PAlpha.EthernetMapping.Mode.PCAP;
             macAddress1.Text = "00-00-00-00-00-01";
-            ethernetMappingNone1.MacAddress = macAddress1;
+            ethernetMappingNoneB1.MacAddress = macAddress1;
             this.esb.CurrentMapping = ethernetMappingNoneB1;
             this.esb.CurrentMode = PAlpha.EthernetMapping.Mode.PCAP;
             this.esb.Label = "EWB";

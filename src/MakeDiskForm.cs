@@ -121,13 +121,13 @@ namespace PAlpha
             // FileMode.Create truncates an existing file of the same name. The full length is set
             // first, and the loop then overwrites from offset 0.
             FileStream f = File.Open(file, FileMode.Create);
-            f.SetLength((Int64)disk.Size);
-            f.Seek(0, SeekOrigin.Begin);
-            
             BinaryWriter writer = new BinaryWriter(f);
             
             try
             {
+                f.SetLength((Int64)disk.Size);
+                f.Seek(0, SeekOrigin.Begin);
+
                 // One buffer and one progress step per cylinder, matching the Maximum set in
                 // theMakeButton_Click.
                 for (UInt64 track = 0; track < disk.NumCylinders; track++)

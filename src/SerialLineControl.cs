@@ -33,9 +33,10 @@ namespace PAlpha
         {
             InitializeComponent();
 
-            // The log is opened for append, so earlier sessions are kept. The writer stays open
-            // for the life of the control.
-            theTrace = new StreamWriter(Application.CommonAppDataPath + "\\serial.log",true);
+            // The log is opened for append, so earlier sessions are kept, and shared, so another
+            // instance can open it too. The writer stays open until the control is disposed.
+            theTrace = new StreamWriter(new FileStream(Application.CommonAppDataPath + "\\serial.log",
+                FileMode.Append, FileAccess.Write, FileShare.ReadWrite));
         }
 
         //***********************
@@ -175,6 +176,10 @@ namespace PAlpha
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                theTrace.Close();
             }
             base.Dispose(disposing);
         }

@@ -54,6 +54,13 @@ namespace PAlpha.Tests
             Assert.True(emulator.Wait(5000));
             Assert.False(emulator.IsRunning());
             Assert.Contains("command: exit", lines);
+
+            // Kill ends the emulator itself, so its pipes close and the run ends.
+            emulator.Start();
+            for (int i = 0; i < 200 && lines.Count(l => l == "alpha.exe: running") < 2; i++)
+                Thread.Sleep(100);
+            emulator.Kill();
+            Assert.True(emulator.Wait(5000));
         }
     }
 }

@@ -77,6 +77,12 @@ namespace PAlpha.Tests
                 Assert.Equal(bindName, esa.CurrentMapping.BindName);
                 Assert.Equal(EthernetMapping.Mode.EXCLUSIVE_DELAYED, esa.CurrentMode);
                 Assert.Equal("02-00-00-00-00-AA", Find<TextBox>(esa, "theMacAddress").Text);
+
+                // A failed load leaves the file free, and a second serial line opens beside the first.
+                File.WriteAllText(file, "<Configuration><OPA0><UseDefault>maybe</UseDefault></OPA0></Configuration>");
+                Assert.Throws<FormatException>(() => theFixture.Form.LoadConfigFile(file));
+                File.Open(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None).Dispose();
+                new SerialLineControl().Dispose();
             });
             File.Delete(file);
         }
