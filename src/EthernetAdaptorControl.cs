@@ -101,7 +101,7 @@ namespace PAlpha
             EthernetMapping found = null;
             foreach (EthernetMapping mapping in theMappings.Items)
             {
-                if (mapping.BindName == bindName || found == null && mapping is EthernetMappingNoneB)
+                if (mapping.BindName == bindName || found == null && mapping is EthernetMappingNone)
                     found = mapping;
             }
             CurrentMapping = found;

@@ -469,8 +469,8 @@ namespace PAlpha {
         /// </summary>
         private void InitializeComponent()
         {
-            PAlpha.EthernetMappingNoneB ethernetMappingNone1 = new PAlpha.EthernetMappingNoneB();
-            PAlpha.EthernetMappingNoneB ethernetMappingNoneB1 = new PAlpha.EthernetMappingNoneB();
+            PAlpha.EthernetMappingNone ethernetMappingNone1 = new PAlpha.EthernetMappingNone();
+            PAlpha.EthernetMappingNone ethernetMappingNone2 = new PAlpha.EthernetMappingNone();
             PAlpha.MacAddress macAddress1 = new PAlpha.MacAddress();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.theStartButton = new System.Windows.Forms.Button();
@@ -620,10 +620,10 @@ namespace PAlpha {
             // 
             this.esb.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            ethernetMappingNoneB1.CurrentMode = PAlpha.EthernetMapping.Mode.PCAP;
+            ethernetMappingNone2.CurrentMode = PAlpha.EthernetMapping.Mode.PCAP;
             macAddress1.Text = "00-00-00-00-00-01";
-            ethernetMappingNoneB1.MacAddress = macAddress1;
-            this.esb.CurrentMapping = ethernetMappingNoneB1;
+            ethernetMappingNone2.MacAddress = macAddress1;
+            this.esb.CurrentMapping = ethernetMappingNone2;
             this.esb.CurrentMode = PAlpha.EthernetMapping.Mode.PCAP;
             this.esb.Label = "EWB";
             this.esb.Location = new System.Drawing.Point(7, 40);

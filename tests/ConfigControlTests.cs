@@ -91,7 +91,7 @@ namespace PAlpha.Tests
         {
             EthernetAdaptorControl control = new EthernetAdaptorControl();
             control.Label = "EWA";
-            control.CurrentMapping = new EthernetMappingNoneB();
+            control.CurrentMapping = new EthernetMappingNone();
             TextBox mac = (TextBox)control.Controls.Find("theMacAddress", true)[0];
             mac.Text = "00-00-00-00-00-05";
             StringWriter saved = new StringWriter();
@@ -106,7 +106,7 @@ namespace PAlpha.Tests
             ((IConfig)control).Check(errors);
             Assert.Equal(new[] { "EWA: invalid MAC address: bad" }, errors);
             ((IConfig)control).LoadConfig(XmlReader.Create(new StringReader(gone)));
-            Assert.IsType<EthernetMappingNoneB>(control.CurrentMapping);
+            Assert.IsType<EthernetMappingNone>(control.CurrentMapping);
             Assert.Equal("00-00-00-00-00-05", mac.Text);
         }
     }

@@ -66,7 +66,7 @@ namespace PAlpha.Tests
                 Find<OpenFileSelectorControl>(opa0, "theExecutable").FileName = "";
                 Find<TextBox>(opa0, "theArguments").Text = "";
                 Find<NumericUpDown>(opa0, "thePort").Value = 1;
-                SelectMapping(esa, m => m is EthernetMappingNoneB);
+                SelectMapping(esa, m => m is EthernetMappingNone);
                 theFixture.Form.LoadConfigFile(file);
 
                 Assert.Equal("/tmp/data.vdisk", dka100.FileName);
@@ -97,7 +97,7 @@ namespace PAlpha.Tests
                 theFixture.Find<ImageFileControl>("dka100").FileName = "";
                 Find<CheckBox>(theFixture.Form, "theDefaultCheckBox").Checked = true;
                 EthernetAdaptorControl esb = theFixture.Find<EthernetAdaptorControl>("esb");
-                SelectMapping(esb, m => m is EthernetMappingNoneB);
+                SelectMapping(esb, m => m is EthernetMappingNone);
                 Find<TextBox>(esb, "theMacAddress").Text = "00-00-00-00-00-02";
                 theFixture.Form.SaveEmulatorConfig();
                 lines = File.ReadAllLines(Application.CommonAppDataPath + "/alpha.emu");
@@ -120,7 +120,7 @@ namespace PAlpha.Tests
                 foreach (string name in new[] { "esa", "esb" })
                 {
                     EthernetAdaptorControl control = theFixture.Find<EthernetAdaptorControl>(name);
-                    SelectMapping(control, m => m is EthernetMappingNoneB);
+                    SelectMapping(control, m => m is EthernetMappingNone);
                     Find<TextBox>(control, "theMacAddress").Text = "00-00-00-00-00-01";
                 }
                 // A failed check would wait in its message box, so it fails here first.

@@ -1,9 +1,9 @@
 namespace PAlpha{
-    public class EthernetMappingNoneB : EthernetMapping {
+    public class EthernetMappingNone : EthernetMapping {
 
         private MacAddress theMacAddress = MacAddress.Parse("00-00-00-00-00-015");
 
-        public EthernetMappingNoneB() 
+        public EthernetMappingNone() 
             : base("None", "None") 
         {
         }
