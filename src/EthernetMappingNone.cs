@@ -1,7 +1,7 @@
 namespace PAlpha{
     public class EthernetMappingNone : EthernetMapping {
 
-        private MacAddress theMacAddress = MacAddress.Parse("00-00-00-00-00-015");
+        private MacAddress theMacAddress = MacAddress.Parse("00-00-00-00-00-15");
 
         public EthernetMappingNone() 
             : base("None", "None") 
@@ -12,9 +12,7 @@ namespace PAlpha{
         {
             get
             {
-                // The single entry holds default(Mode), the enum member with value zero.
-                Mode[] aModes = new Mode[1];
-                return aModes;
+                return new Mode[] { Mode.PCAP };
             }
         }
 
