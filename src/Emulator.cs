@@ -77,9 +77,9 @@ namespace PAlpha
         if (theProcess != null)
         {
             SendCommand("exit");
-            // A one-shot timer: it fires once after 10 s (period -1 means no repeat) and kills the
-            // emulator if it has not exited by then.
-            theStopTimer.Change(10000, -1);
+            // A one-shot timer: it fires once after 10 s (an infinite period means no repeat) and
+            // kills the emulator if it has not exited by then.
+            theStopTimer.Change(10000, Timeout.Infinite);
         }
     }
 
