@@ -144,7 +144,7 @@ namespace PAlpha
             {
                 // True only in the two exclusive modes; only then are non-packet-driver paths
                 // disabled.
-                bool wired = CurrentMode == EthernetMapping.Mode.EXCLUSIVE_DELAYED ||
+                bool exclusive = CurrentMode == EthernetMapping.Mode.EXCLUSIVE_DELAYED ||
                     CurrentMode == EthernetMapping.Mode.EXCLUSIVE_IMMEDIATE;
 
                 // Enable the driver and, in exclusive mode, disable everything else over the adaptor.
@@ -185,7 +185,7 @@ namespace PAlpha
 							}
 							else
 							{
-								if (wired)
+								if (exclusive)
 								{
                                     path.Enabled = false;   // turn off any other paths
 									if (path.Enabled)
