@@ -13,7 +13,7 @@ namespace PAlpha
         /// The flag is passed through to NetCfg unchanged; the mapping uses true when changing
         /// bindings and false when writing the address.
         /// </summary>
-        public NetCfgHelper(bool l) : base(l) { return; }
+        public NetCfgHelper(bool writeLock) : base(writeLock) { return; }
 
         #endregion Constructors
 
