@@ -60,9 +60,9 @@ namespace PAlpha
             // Boolean.Parse accepts the "True"/"False" text that bool.ToString writes on save.
             theDefaultCheckBox.Checked =  Boolean.Parse(reader.ReadElementString("UseDefault"));
             theExecutable.FileName = reader.ReadElementString("FileName");
-            theArguments.Text = reader.ReadElementString("Arguments");;
+            theArguments.Text = reader.ReadElementString("Arguments");
             // A value outside the control's range of 1 to 32767 makes the Value setter throw.
-            thePort.Value = Int32.Parse(reader.ReadElementString("Port"));;
+            thePort.Value = Int32.Parse(reader.ReadElementString("Port"));
             reader.ReadEndElement();
 
         }
@@ -97,11 +97,10 @@ namespace PAlpha
             if (theDefaultCheckBox.Checked)
             {
                 w.WriteLine("memory 1024");
-                decimal port = DefaultPort;
                 w.WriteLine("OPA0.type=\"socket\"");
-                w.WriteLine("OPA0.port=\":{0}\"", port);
+                w.WriteLine("OPA0.port=\":{0}\"", DefaultPort);
                 // With DefaultPort this writes: OPA0.command='putty.exe -raw -P 20000 localhost'.
-                w.WriteLine("OPA0.command='putty.exe -raw -P {0} localhost'", port);
+                w.WriteLine("OPA0.command='putty.exe -raw -P {0} localhost'", DefaultPort);
                 w.WriteLine("load 1 PK");
             }
             else
