@@ -111,7 +111,7 @@ namespace PAlpha
 
             // One cylinder's worth of bytes. For rz26: 512 x 57 x 14 = 408,576. Writing it
             // NumCylinders times gives exactly disk.Size.
-            UInt64 size = (UInt64)(disk.SectorSize * disk.NumSectors * disk.NumTracks);
+            UInt64 size = disk.SectorSize * disk.NumSectors * disk.NumTracks;
             Byte[] zeroBuffer = new Byte[size];
             for (UInt32 i = 0; i < size; i++)
             {
@@ -130,7 +130,7 @@ namespace PAlpha
 
                 // One buffer and one progress step per cylinder, matching the Maximum set in
                 // theMakeButton_Click.
-                for (UInt64 track = 0; track < disk.NumCylinders; track++)
+                for (UInt64 cylinder = 0; cylinder < disk.NumCylinders; cylinder++)
                 {
                     writer.Write(zeroBuffer);
                     Invoke((VoidDelegate)theProgressBar.PerformStep) ;
