@@ -8,8 +8,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Xml;
 
-using PAlpha;
-
 namespace PAlpha {
     /// <summary>
     /// Summary description for MainForm.
