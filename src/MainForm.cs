@@ -162,7 +162,6 @@ namespace PAlpha {
                 }
                 aWriter.WriteEndElement();
                 aWriter.WriteEndDocument();
-                aWriter.Flush();
             }
         }
 
